@@ -186,4 +186,77 @@ public class GameTests
         Assert.Equal(0.25f, layer.layer.position.y, 2);
         Assert.Equal(10f, layer.layer.position.z);
     }
+
+    [Fact]
+    public void HitBubblePopsWithScoreParticlesAndItsLogLine()
+    {
+        Play.Scene("Game");
+        Bubble bubble = Play.Bubble("Golden", new Vector3(5f, -3f, 0f));
+        Play.Shot(new Vector3(5f, -3f, 0f), 100f);
+        string log = Play.Output(() => Play.Frames(2));
+        Assert.False(bubble);
+        Assert.Equal(50, ScoreManager.Instance.score);
+        Assert.Contains(Engine.objects, o => o.name == "Pop Particles");
+        Assert.Contains("Special bubble popped! Duration: 5s", log);
+    }
+
+    [Fact]
+    public void ProjectileAndBubbleTakeEachOthersHealth()
+    {
+        Play.Scene("Game");
+        Bubble weak = Play.Bubble("Common", new Vector3(5f, -3f, 0f));
+        Projectile first = Play.Shot(new Vector3(5f, -3f, 0f), 30f);
+        Bubble strong = Play.Bubble("Large", new Vector3(-5f, -3f, 0f));
+        Projectile second = Play.Shot(new Vector3(-5f, -3f, 0f), 50f);
+        Play.Frames(1);
+        Assert.Equal(70f, Play.Health(weak), 3);
+        Assert.Equal(7.2f, first.healthPoint, 3);
+        Assert.Equal(150f, Play.Health(strong), 3);
+        Play.Frames(1);
+        Assert.True(first);
+        Assert.False(second);
+        Assert.True(strong);
+        Assert.Equal(0, ScoreManager.Instance.score);
+    }
+
+    [Fact]
+    public void RammingBubbleCostsTheShipItsHealthAndPops()
+    {
+        Play.Scene("Game");
+        ShipController ship = Play.Find<ShipController>();
+        Bubble bubble = Play.Bubble("Common", ship.transform.position);
+        Play.Frames(1);
+        Assert.Equal(200f, ship.currHealth, 3);
+        Play.Frames(1);
+        Assert.False(bubble);
+    }
+
+    [Fact]
+    public void EdgesRemoveBubblesWithoutScoreAndProjectiles()
+    {
+        Play.Scene("Game");
+        Bubble bubble = Play.Bubble("Common", new Vector3(0f, 6.5f, 0f));
+        Projectile shot = Play.Shot(new Vector3(-10.5f, 0f, 0f), 50f);
+        Play.Frames(2);
+        Assert.False(bubble);
+        Assert.False(shot);
+        Assert.Equal(0, ScoreManager.Instance.score);
+        Assert.Contains(Engine.objects, o => o.name == "Pop Particles");
+    }
+
+    [Fact]
+    public void ShipFloatsAtTheWaterLineAndFallsOutOfTheWater()
+    {
+        Play.Scene("Game");
+        Play.Find<BubbleSpawner>().spawnInterval = 1000f;
+        Rigidbody2D body = Play.Find<ShipController>().GetComponent<Rigidbody2D>();
+        Play.Seconds(5f);
+        Assert.Equal(0.5f - 9.81f / 10.5f, body.transform.position.y, 2);
+        Assert.Equal(0f, body.velocity.y, 2);
+        body.transform.position = new Vector3(0f, 3f, 0f);
+        Play.Frames(1);
+        body.velocity = new Vector2();
+        Play.Frames(5);
+        Assert.Equal(-9.81f * 5 * Time.fixedDeltaTime, body.velocity.y, 3);
+    }
 }

@@ -94,7 +94,6 @@ namespace UnityEngine
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
-            behaviours = behaviours.Where(b => b.started).ToList();
             if (Time.timeScale > 0f)
             {
                 ForEachLive(behaviours, "FixedUpdate");

@@ -95,7 +95,7 @@ public class Player
         }
     }
 
-    static void Click(string button)
+    public static void Click(string button)
     {
         UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.gameObject.name == button).onClick.Invoke();
     }

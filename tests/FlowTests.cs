@@ -49,12 +49,7 @@ public class FlowTests
     [Fact]
     public void LosingPausesAndShowsScoreAndLevel()
     {
-        Play.Scene("Game");
-        ScoreManager manager = ScoreManager.Instance;
-        manager.AddScore(42);
-        manager.spawner.rounds = 3;
-        manager.ship.currHealth = 0f;
-        Play.Frames(1);
+        ScoreManager manager = Lose(42, 3);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(manager.losecanvas.activeSelf);
         Assert.Equal("Score : 42\nLevel : 3", manager.losecanvas.GetComponent<LoseCanvas>().score.text);
@@ -73,18 +68,18 @@ public class FlowTests
         });
         Assert.Contains("Error: Scene 'Credits' is not in the Build Settings or cannot be loaded.", log);
         Assert.True(Play.Find<LeaderBoardHandler>());
-        Play.Click("Play");
+        Player.Click("Play");
         Play.Frames(2);
         ScoreManager first = ScoreManager.Instance;
         Assert.True(first);
         UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
         Play.Frames(1);
-        Play.Click("Play");
+        Player.Click("Play");
         Play.Frames(2);
         Assert.True(ScoreManager.Instance);
         Assert.NotSame(first, ScoreManager.Instance);
         Assert.NotEqual("", ScoreManager.Instance.InfoDisplay.text);
-        Engine.Run(() => Play.Click("Exit"));
+        Engine.Run(() => Player.Click("Exit"));
     }
 
     [Fact]
@@ -101,14 +96,9 @@ public class FlowTests
     public void SubmitSendsNameDateScoreAndLevelThenLoadsMainMenu()
     {
         using WebApplication server = Play.Server();
-        Play.Scene("Game");
-        ScoreManager manager = ScoreManager.Instance;
-        manager.AddScore(40);
-        manager.spawner.rounds = 2;
-        manager.ship.currHealth = 0f;
-        Play.Frames(1);
+        ScoreManager manager = Lose(40, 2);
         manager.losecanvas.GetComponent<LoseCanvas>().inputName.text = "Ada";
-        Play.Click("Submit");
+        Player.Click("Submit");
         Play.Until(() => Play.Find<LeaderBoardHandler>());
         Assert.Equal(1f, Time.timeScale);
         DateTime now = DateTime.Now;
@@ -119,10 +109,8 @@ public class FlowTests
     public void EmptyNameSendsNothingAndStaysOnTheLoseScreen()
     {
         using WebApplication server = Play.Server();
-        Play.Scene("Game");
-        ScoreManager.Instance.ship.currHealth = 0f;
-        Play.Frames(1);
-        Play.Click("Submit");
+        Lose(0, 0);
+        Player.Click("Submit");
         Assert.False(Engine.Busy);
         Play.Frames(5);
         Assert.True(ScoreManager.Instance.losecanvas.activeSelf);
@@ -162,6 +150,20 @@ public class FlowTests
         string log = Play.Output(() => rows = Rows());
         Assert.Equal(new[] { "30", "10", "-", "-" }, rows.Take(4).Select(r => r.Score.text));
         Assert.Contains("IndexOutOfRangeException", log);
+    }
+
+    /// <summary>
+    /// The Game scene with the given score and rounds, lost.
+    /// </summary>
+    static ScoreManager Lose(int score, int rounds)
+    {
+        Play.Scene("Game");
+        ScoreManager manager = ScoreManager.Instance;
+        manager.AddScore(score);
+        manager.spawner.rounds = rounds;
+        manager.ship.currHealth = 0f;
+        Play.Frames(1);
+        return manager;
     }
 
     static Dictionary<string, int> Levels(WeaponManager manager)

@@ -66,8 +66,6 @@ static class Play
         return shot;
     }
 
-    public static void Click(string button) => UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().First(b => b.gameObject.name == button).onClick.Invoke();
-
     public static string Output(Action action)
     {
         TextWriter console = Console.Out;

@@ -228,14 +228,16 @@ namespace UnityEngine
         {
             if (a && b && a.gameObject.activeSelf && b.gameObject.activeSelf)
             {
-                foreach (MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Call(behaviour, method, b);
-                }
-                foreach (MonoBehaviour behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Call(behaviour, method, a);
-                }
+                Tell(a, b, method);
+                Tell(b, a, method);
+            }
+        }
+
+        static void Tell(Collider2D own, Collider2D other, string method)
+        {
+            foreach (MonoBehaviour behaviour in own.gameObject.components.OfType<MonoBehaviour>().ToList())
+            {
+                Call(behaviour, method, other);
             }
         }
     }

@@ -85,8 +85,6 @@ public static class Scenes
         bubble.AddComponent<Collider2D>().isTrigger = true;
         Bubble bubbleScript = bubble.AddComponent<Bubble>();
         bubbleScript.particleSystemBubble = particles;
-        bubbleScript.swayAmplitudeMin = 0.005f;
-        bubbleScript.swayAmplitudeMax = 0.015f;
         BubbleSpawner spawner = Add<BubbleSpawner>("Bubble Spawner", new Vector3(0f, -7f, 0f));
         spawner.bubblePrefab = bubble;
         spawner.bubbleTypes = new[]

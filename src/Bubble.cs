@@ -66,9 +66,9 @@ public class Bubble : MonoBehaviour
         transform.Rotate(0, 0, rotationSpeed * Time.deltaTime); // Smooth rotation using Time.deltaTime
 
         // Apply forward/backward sway using a sine wave
-        float swayOffset = Mathf.Sin(Time.time * swayFrequency) * swayAmplitude;
-        // Sway is an absolute offset from the current position rather than a velocity, so the
-        // bubble's path stays a straight rise plus a bounded side-to-side wobble.
+        float swayOffset = Mathf.Sin(Time.time * swayFrequency) * swayAmplitude * Time.deltaTime;
+        // Sway is a sideways velocity scaled by deltaTime, so the bubble's path stays a straight
+        // rise plus a bounded side-to-side wobble at any frame rate.
         Vector2 swayMovement = (Vector2) transform.position + perpDirection * swayOffset;
 
         // Move the bubble straight in the given direction (no interference from sway)

@@ -33,7 +33,8 @@ public class BubbleSpawner : MonoBehaviour
             spawnTimer = 0f;
         }
         // Each round shrinks the interval by a fraction that grows with the round count; for
-        // example, spawnTimeDif 0.01 cuts round 1 by 1% and round 3 by a further 3%.
+        // example, spawnTimeDif 0.01 cuts round 1 by 1% and round 3 by a further 3%. A cut of
+        // 100% or more is skipped, so the interval stays above zero.
         if (timePass >= Diff)
         {
             timePass = 0;
@@ -45,7 +46,10 @@ public class BubbleSpawner : MonoBehaviour
                
                 amtToSpawn+= amtToSpawnPerLevel;
             }
-            spawnInterval *= 1-(spawnTimeDif * rounds);
+            if (spawnTimeDif * rounds < 1)
+            {
+                spawnInterval *= 1-(spawnTimeDif * rounds);
+            }
             
         }
     }

@@ -30,10 +30,10 @@ public class LeaderBoardHandler : MonoBehaviour
             }           
             string[] fetch = web.text.Split(new string[] { "@s#4#" }, System.StringSplitOptions.None);
             int i = 0;
-            // This fills exactly ten rows from the end of the list, skipping the last two pieces,
-            // so fewer records throw an index error. It also needs at least ten leaderboardObj
-            // entries.
-            for (int a = 0; a <= 9; a++)
+            // This fills up to ten rows from the end of the list, skipping the last two pieces,
+            // so fewer records leave the remaining rows at "-". It also needs at least ten
+            // leaderboardObj entries.
+            for (int a = 0; a <= 9 && a < fetch.Length - 2; a++)
             {
                 i += 1;
                 string[] temp = fetch[fetch.Length - 2 - i].Split(new string[] { "@s#1#", "@s#2#", "@s#3#" }, System.StringSplitOptions.None);

@@ -141,7 +141,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void FewerThanTenRecordsFillTheirRowsThenStopOnTheIndexError()
+    public void FewerThanTenRecordsFillTheirRowsAndLeaveTheRestAtDash()
     {
         using WebApplication server = Play.Server();
         Record(server, 10);
@@ -149,7 +149,7 @@ public class FlowTests
         LeaderBoardIndividual[] rows = null;
         string log = Play.Output(() => rows = Rows());
         Assert.Equal(new[] { "30", "10", "-", "-" }, rows.Take(4).Select(r => r.Score.text));
-        Assert.Contains("IndexOutOfRangeException", log);
+        Assert.DoesNotContain("Exception", log);
     }
 
     /// <summary>

@@ -29,6 +29,10 @@ public class GameTests
         Assert.Equal(2, spawner.rounds);
         Assert.Equal(100f * 0.99f * 0.98f, spawner.spawnInterval, 3);
         Assert.Equal(3, spawner.amtToSpawn);
+        spawner.rounds = 99;
+        Play.Seconds(1f);
+        Assert.Equal(100, spawner.rounds);
+        Assert.Equal(100f * 0.99f * 0.98f, spawner.spawnInterval, 3);
     }
 
     [Fact]
@@ -46,6 +50,14 @@ public class GameTests
         Assert.InRange(bubble.transform.position.y, -5.1f, -4.9f);
         Assert.NotEqual(turn, bubble.transform.rotation.eulerAngles.z);
         Assert.NotEqual(scale, bubble.transform.localScale.x);
+        bubble.movementSpeed = 0f;
+        float sway = 0f;
+        for (int i = 0; i < 500; i++)
+        {
+            Play.Frames(1);
+            sway = System.Math.Max(sway, System.Math.Abs(bubble.transform.position.x));
+        }
+        Assert.InRange(sway, 0.01f, 1.3f);
     }
 
     [Fact]

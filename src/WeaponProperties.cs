@@ -44,10 +44,10 @@ public class WeaponProperties : ScriptableObject
             Vector3 straightDirection = (targetPoint - firePoint.position).normalized;
 
             Projectile projScript = bullet.GetComponent<Projectile>();
-            projScript.pierceLevel = wp.BulletPierceLevel;
-            projScript.damage = (wp.currentWeapon.weaponProperties.damage ) * (1 + (wp.BulletDamageLevel * 0.062f));
             if (projScript != null)
             {
+                projScript.pierceLevel = wp.BulletPierceLevel;
+                projScript.damage = (wp.currentWeapon.weaponProperties.damage ) * (1 + (wp.BulletDamageLevel * 0.062f));
 
                 if (wp.FanLevel == 1)
                 {

@@ -84,7 +84,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            List<MonoBehaviour> behaviours = Live<MonoBehaviour>();
+            MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 Awake(behaviour);
@@ -162,9 +162,7 @@ namespace UnityEngine
             routines.Remove(routine);
         }
 
-        static List<T> Live<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
-
-        static void ForEachLive(List<MonoBehaviour> behaviours, string method)
+        static void ForEachLive(MonoBehaviour[] behaviours, string method)
         {
             foreach (MonoBehaviour behaviour in behaviours)
             {
@@ -194,17 +192,17 @@ namespace UnityEngine
         /// </summary>
         static void Physics()
         {
-            foreach (Rigidbody2D body in Live<Rigidbody2D>())
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 body.velocity += (new Vector2(0f, -9.81f * body.gravityScale) + body.force * (1f / body.mass)) * Time.fixedDeltaTime;
                 body.force = new Vector2();
                 body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
             }
-            List<Collider2D> colliders = Live<Collider2D>();
+            Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
             var touching = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < colliders.Count; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.bounds.Intersects(b.bounds))

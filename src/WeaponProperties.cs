@@ -33,7 +33,7 @@ public class WeaponProperties : ScriptableObject
         for (int i = 0; i < wp.FanLevel; i++)
         {
             GameObject bullet = Instantiate(projectilePrefab, firePoint.position, Quaternion.identity);
-            bullet.transform.localScale = bullet.transform.localScale * (1 + (0.06f * ((float)wp.BulletSizeLevel)));
+            bullet.transform.localScale = bullet.transform.localScale * (1 + (0.06f * wp.BulletSizeLevel));
 
             Vector3 mouseScreenPos = Input.mousePosition;
             // The z value sets the depth of the point, so the world point lands on the plane z = 0

@@ -20,17 +20,15 @@ public class SceneManager : MonoBehaviour
     }
 
     public void ChangeScene() {
-        string scenePath = sceneAsset;
-
         // The scene must be listed in Build Settings, or the method only logs an error and
         // returns.
-        if (!Application.CanStreamedLevelBeLoaded(scenePath))
+        if (!Application.CanStreamedLevelBeLoaded(sceneAsset))
         {
-            Debug.LogError("Scene '" + scenePath + "' is not in the Build Settings or cannot be loaded.");
+            Debug.LogError("Scene '" + sceneAsset + "' is not in the Build Settings or cannot be loaded.");
             return;
         }
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scenePath);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(sceneAsset);
     }
     public void ExitGame() {
         Debug.Log("Exiting game...");

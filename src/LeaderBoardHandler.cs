@@ -36,11 +36,11 @@ public class LeaderBoardHandler : MonoBehaviour
             for (int a = 0; a <= 9 && a < fetch.Length - 2; a++)
             {
                 i += 1;
-                string[] temp = fetch[fetch.Length - 2 - i].Split(new string[] { "@s#1#", "@s#2#", "@s#3#" }, System.StringSplitOptions.None);
-                string score = temp[0];
-                string highestLv = temp[1];
-                string name = temp[2];
-                string date = temp[3];
+                string[] record = fetch[fetch.Length - 2 - i].Split(new string[] { "@s#1#", "@s#2#", "@s#3#" }, System.StringSplitOptions.None);
+                string score = record[0];
+                string highestLv = record[1];
+                string name = record[2];
+                string date = record[3];
                 leaderboardObj[a].GetComponent<LeaderBoardIndividual>().Date.text = date;
                 leaderboardObj[a].GetComponent<LeaderBoardIndividual>().Lv.text = highestLv;
                 leaderboardObj[a].GetComponent<LeaderBoardIndividual>().Score.text = score;

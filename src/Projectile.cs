@@ -16,8 +16,8 @@ public class Projectile : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        int Random1 = Random.Range(0, typeofbullet.Length);
-        GetComponent<SpriteRenderer>().sprite = typeofbullet[Random1];
+        int spriteIndex = Random.Range(0, typeofbullet.Length);
+        GetComponent<SpriteRenderer>().sprite = typeofbullet[spriteIndex];
         // Target must be set before Start runs, which WeaponProperties.Shoot does right after
         // Instantiate.
         Vector2 direction = (Target-this.transform.position).normalized;

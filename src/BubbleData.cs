@@ -9,7 +9,7 @@ public class BubbleData : ScriptableObject
     public string bubbleName;
     public float size = 1f; // Size of the bubble
     /// <summary>
-    /// Movement reads Bubble.movementSpeed, and nothing shown reads this value.
+    /// Movement reads Bubble.movementSpeed, and nothing reads this value.
     /// </summary>
     public float speed = 2f; // Speed of movement
     public float health = 100f; // Health for damage interactions

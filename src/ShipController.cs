@@ -69,7 +69,6 @@ public class ShipController : MonoBehaviour
             weaponManager.EquipWeapon(weapons[1]);
             weaponManager.firePoint = firePoint;
         }
-        // Existing movement logic
         // Get input for horizontal movement
         float moveInput = Input.GetAxis("Horizontal");
 
